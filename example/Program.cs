@@ -7,10 +7,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-if (args.Length > 0 && args[0] == "Creditos")
-	Level.Creditos();
-else
-	Level.House();
+Level.Load(args.Length > 0 ? args[0] : "House");
 Console.WriteLine(Level.State());
 string line;
 while ((line = Console.ReadLine()) != null) {
@@ -26,7 +23,17 @@ public static class Level
 	static string scene;
 	static List<Light> lights = new List<Light>();
 
-	public static void House()
+	// Builds the scene and plays its first frame, as the engine does before any input.
+	public static void Load(string name)
+	{
+		if (name == "Creditos")
+			Creditos();
+		else
+			House();
+		Engine.Frame();
+	}
+
+	static void House()
 	{
 		Begin("House");
 		var master = new GameObject("LightMaster").AddComponent<LightMaster>();
@@ -68,7 +75,7 @@ public static class Level
 		player.AddComponent<player_stats>();
 	}
 
-	public static void Creditos()
+	static void Creditos()
 	{
 		Begin("Creditos");
 		var video = new GameObject("Video");

@@ -14,7 +14,7 @@ public class GameTests
 	static void House()
 	{
 		Random.InitState(1);
-		Level.House();
+		Level.Load("House");
 	}
 
 	[Fact]
@@ -110,8 +110,8 @@ public class GameTests
 		Assert.Equal(6, ghosts.Count);
 		Assert.All(ghosts, g => Assert.Same(GameObject.Find("FantasmosAll").transform, g.transform.parent));
 
+		Sanity.paranoiLevel = 60;
 		Level.Run("go sala");
-		Level.Run("0.1");
 		Assert.Empty(Sanity.fantasmoList);
 		Assert.All(ghosts, g => Assert.False(g));
 	}
@@ -158,7 +158,7 @@ public class GameTests
 	[Fact]
 	public void CreditsLoadTheMenuAfterFourteenSeconds()
 	{
-		Level.Creditos();
+		Level.Load("Creditos");
 		Level.Run("13.9");
 		Assert.Null(Engine.loadedScene);
 		Level.Run("0.2");
