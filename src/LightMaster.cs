@@ -126,11 +126,23 @@ public class LightMaster : MonoBehaviour
 
     public void turnOffLightName(string lightName)
     {
-        
+        foreach (GameObject obj in allLights)
+        {
+            if (obj.name == lightName)
+            {
+                obj.GetComponent<Light>().enabled = false;
+            }
+        }
     }
 
     public void turnOnLightName(string lightName)
     {
-
+        foreach (GameObject obj in allLights)
+        {
+            if (obj.name == lightName)
+            {
+                obj.GetComponent<Light>().enabled = true;
+            }
+        }
     }
 }
