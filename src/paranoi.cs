@@ -128,6 +128,13 @@ public class paranoi : MonoBehaviour {
 	}
 
 	public void updateClosestLight () {
-
+		float closest = float.MaxValue;
+		foreach (GameObject obj in lightmaster.allLights) {
+			float distance = Vector3.Distance (transform.position, obj.transform.position);
+			if (distance < closest) {
+				closest = distance;
+				nearestLight = obj.GetComponent<Light> ();
+			}
+		}
 	}
 }

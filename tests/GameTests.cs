@@ -175,4 +175,26 @@ public class GameTests
 		}
 		Assert.Null(GameObject.Find("Spotlight1").transform.parent);
 	}
+
+	[Fact]
+	public void LightMasterTurnsANamedIndoorLightOffAndOnAgain()
+	{
+		House();
+		Assert.Contains("luz_sala=off", Level.Run("send LightMaster turnOffLightName luz_sala"));
+		Assert.True(LightOf("luz_cuarto").enabled);
+		Level.Run("send LightMaster turnOnLightName luz_sala");
+		Assert.True(LightOf("luz_sala").enabled);
+	}
+
+	[Fact]
+	public void UpdateClosestLightPicksTheIndoorLightNearestThePlayer()
+	{
+		House();
+		Level.Run("go ETF_M_Thunder");
+		Level.Run("send protagonista updateClosestLight");
+		Assert.Equal("luz_cuarto", Sanity.nearestLight.name);
+		Level.Run("go sotano");
+		Level.Run("send protagonista updateClosestLight");
+		Assert.Equal("luz_sala", Sanity.nearestLight.name);
+	}
 }
