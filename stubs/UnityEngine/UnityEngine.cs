@@ -119,12 +119,12 @@ namespace UnityEngine
 		public float intensity = 1;
 	}
 
+	// Plays for one second, then stops.
 	public class ParticleSystem : Component
 	{
-		public float duration = 1;
 		float end;
 		public bool isPlaying => Time.time < end;
-		public void Play() => end = Time.time + duration;
+		public void Play() => end = Time.time + 1;
 	}
 
 	public class Renderer : Component
@@ -144,10 +144,10 @@ namespace UnityEngine
 
 	public class Texture : Object { }
 
+	// No video is shown here.
 	public class MovieTexture : Texture
 	{
-		public bool isPlaying;
-		public void Play() => isPlaying = true;
+		public void Play() { }
 	}
 
 	public class Rigidbody2D : Component { }
