@@ -126,22 +126,21 @@ public class LightMaster : MonoBehaviour
 
     public void turnOffLightName(string lightName)
     {
-        foreach (GameObject obj in allLights)
-        {
-            if (obj.name == lightName)
-            {
-                obj.GetComponent<Light>().enabled = false;
-            }
-        }
+        setLightName(lightName, false);
     }
 
     public void turnOnLightName(string lightName)
+    {
+        setLightName(lightName, true);
+    }
+
+    void setLightName(string lightName, bool on)
     {
         foreach (GameObject obj in allLights)
         {
             if (obj.name == lightName)
             {
-                obj.GetComponent<Light>().enabled = true;
+                obj.GetComponent<Light>().enabled = on;
             }
         }
     }
