@@ -172,7 +172,7 @@ public static class Level
 			if (sanity.fantasmoList.Count > 0)
 				state += $"(alpha {sanity.fantasmoList[0].GetComponent<SpriteRenderer>().color.a:0.00})";
 		}
-		foreach (var light in lights)
+		foreach (var light in lights.Where(l => l))
 			state += $" {light.name}=" + (light.enabled ? light.intensity.ToString("0.00") : "off");
 		return state;
 	}
