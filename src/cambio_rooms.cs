@@ -7,6 +7,8 @@ public class cambio_rooms : MonoBehaviour {
 	public GameObject saso;
 	public GameObject sosa;
 	public static bool fading = false;
+	bool fire3Pulsado;
+	bool fire3;
 	
 	// Use this for initialization
 	void Start () {
@@ -15,27 +17,35 @@ public class cambio_rooms : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	
+		// Fire3 is read once a frame, here, and handed on to the next physics step.
+		if (Input.GetButtonDown("Fire3")) {
+			fire3Pulsado = true;
+		}
+	}
+
+	void FixedUpdate () {
+		fire3 = fire3Pulsado;
+		fire3Pulsado = false;
 	}
 	/// <summary>
-	/// Runs every physics step while overlapping a door trigger; GetButtonDown limits each press to
-	/// one teleport. Only the "sacua" door needs the key.
+	/// Runs every physics step while overlapping a door trigger; a press is seen by one physics step
+	/// only, so it makes one teleport. Only the "sacua" door needs the key.
 	/// </summary>
 	void OnTriggerStay2D(Collider2D hab){
-		if(hab.tag == "sacua" && Input.GetButtonDown("Fire3") && take_objects.llave){
+		if(hab.tag == "sacua" && fire3 && take_objects.llave){
 			// Set before the move starts; this script never clears it.
 			fading = true;
 			StartCoroutine(SaCua());
 		}
-		if(hab.tag == "cuasa" && Input.GetButtonDown("Fire3")){
+		if(hab.tag == "cuasa" && fire3){
 			fading = true;
 			StartCoroutine(CuaSa());
 		}
-		if(hab.tag == "saso" && Input.GetButtonDown("Fire3")){
+		if(hab.tag == "saso" && fire3){
 			fading = true;
 			StartCoroutine(SaSo());
 		}
-		if(hab.tag == "sosa" && Input.GetButtonDown("Fire3")){
+		if(hab.tag == "sosa" && fire3){
 			fading = true;
 			StartCoroutine(SoSa());
 		}

@@ -38,14 +38,14 @@ public class paranoi : MonoBehaviour {
 		if (lightmaster == null) {
 			return;
 		}
-		// Rates are per frame, so drain depends on frame rate. Below fastParanoi (1) both the
-		// value and the slider drop by 0.12; between 1 and startParanoi (3) only the value drops
-		// by 0.06, so the slider drifts from it.
+		// Rates are per frame, so drain depends on frame rate. Below fastParanoi (1) the value
+		// and the slider drop by 0.12; between 1 and startParanoi (3) both drop by 0.06.
 		if (curLightLevel < fastParanoi) {
 			paranoiLevel -= 0.12F;
 			cordura.value -= 0.12f;
 		} else if (curLightLevel < startParanoi) {
 			paranoiLevel -= 0.06F;
+			cordura.value -= 0.06f;
 		} else if (paranoiLevel < 100) {
 			paranoiLevel += 0.1F;
 			cordura.value += 0.1f;
@@ -76,15 +76,17 @@ public class paranoi : MonoBehaviour {
 			fantasmoList.Add(newMonster);
 		}
         if (doingLightningFlash) {
+            doingLightningFlash = false;
             foreach (GameObject monster in fantasmoList) {
                 Color monsterColor = monster.GetComponent<SpriteRenderer>().color;
-                // Fades 0.05 per frame from 1 down to 0.5, about 10 frames, then the flash ends.
-                // The floor is above the spawn alpha of 0.3, so ghosts stay more visible after a
-                // flash.
+                // Fades 0.05 per frame from 1 down to 0.5, about 10 frames; the flash ends once
+                // every ghost is at 0.5. The floor is above the spawn alpha of 0.3, so ghosts stay
+                // more visible after a flash.
                 monsterColor.a -= 0.05f;
                 if (monsterColor.a < 0.5f) {
                     monsterColor.a = 0.5f;
-                    doingLightningFlash = false;
+                } else {
+                    doingLightningFlash = true;
                 }
                 monster.GetComponent<SpriteRenderer>().color = monsterColor;
             }

@@ -10,24 +10,34 @@ public class take_objects : MonoBehaviour {
 	public static bool fusible = false;
 	public static bool pinzas = false;
 	public static bool llave = false;
+	bool fire1Pulsado;
+	bool fire1;
 	// Use this for initialization
 	void Start () {
-		// llave is not reset here, so the key carries over when the scene reloads.
 		objeto = false;
 		foco = false;
 		fusible = false;
 		pinzas = false;
+		llave = false;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-	
+		// Fire1 is read once a frame, here, and handed on to the next physics step.
+		if (Input.GetButtonDown("Fire1")) {
+			fire1Pulsado = true;
+		}
+	}
+
+	void FixedUpdate () {
+		fire1 = fire1Pulsado;
+		fire1Pulsado = false;
 	}
 
 	void OnTriggerStay2D(Collider2D obj){
 		// Pickup needs a fresh Fire1 press while touching an object tagged "prop"; the object's
 		// name decides which flag is set.
-		if(Input.GetButtonDown("Fire1") && obj.tag == "prop"){
+		if(fire1 && obj.tag == "prop"){
 			if(obj.name == "Fusil"){
 				fusible = true;
 				print("fusible" + fusible);

@@ -17,6 +17,15 @@ public class GameTests
 		Level.Load("House");
 	}
 
+	// Frames come every 1/60 s and physics steps every 0.02 s, so frame 6n+1 holds no step: the
+	// button is pressed on such a frame.
+	static void PressBetweenPhysicsSteps(string button)
+	{
+		while (System.Math.Round(Time.time * 60) % 6 != 0)
+			Engine.Frame();
+		Level.Run(button);
+	}
+
 	[Fact]
 	public void RoomLightsFlickerWithinTheirBandTimesEnergy()
 	{
@@ -72,17 +81,17 @@ public class GameTests
 		Assert.Equal(Sanity.paranoiLevel, Sanity.cordura.value, 2);
 		Assert.Empty(Sanity.fantasmoList);
 
-		float level = Sanity.paranoiLevel, slider = Sanity.cordura.value;
+		float level = Sanity.paranoiLevel;
 		Level.Run("go cuarto");
 		Level.Run("1");
 		Assert.Equal(level - 61 * 0.06f, Sanity.paranoiLevel, 2);
-		Assert.Equal(slider, Sanity.cordura.value);
+		Assert.Equal(Sanity.paranoiLevel, Sanity.cordura.value, 2);
 
 		level = Sanity.paranoiLevel;
 		Level.Run("go sala");
 		Level.Run("1");
 		Assert.Equal(level + 61 * 0.1f, Sanity.paranoiLevel, 2);
-		Assert.Equal(slider + 61 * 0.1f, Sanity.cordura.value, 2);
+		Assert.Equal(Sanity.paranoiLevel, Sanity.cordura.value, 2);
 	}
 
 	[Fact]
@@ -123,7 +132,8 @@ public class GameTests
 		Level.Run("go Fusil");
 		Level.Run("1");
 		Assert.False(take_objects.fusible);
-		Level.Run("Fire1");
+		PressBetweenPhysicsSteps("Fire1");
+		Level.Run("0.02");
 		Assert.True(take_objects.fusible);
 		Level.Run("0.15");
 		Assert.NotNull(GameObject.Find("Fusil"));
@@ -135,7 +145,6 @@ public class GameTests
 	public void SacuaDoorNeedsTheKeyThenMovesThePlayerToCuasa()
 	{
 		House();
-		take_objects.llave = false;
 		var player = GameObject.Find("protagonista").transform;
 		Level.Run("go sacua");
 		Level.Run("Fire3");
@@ -145,12 +154,13 @@ public class GameTests
 
 		Level.Run("go llave");
 		Level.Run("Fire1");
+		Level.Run("0.02");
 		Assert.True(take_objects.llave);
 		Level.Run("go sacua");
-		Level.Run("Fire3");
+		PressBetweenPhysicsSteps("Fire3");
 		Level.Run("1.3");
 		Assert.Equal(9f, player.position.x);
-		Level.Run("0.1");
+		Level.Run("0.15");
 		Assert.Equal(21f, player.position.x);
 		Assert.Equal("cuarto", Sanity.curRoom.name);
 	}

@@ -247,10 +247,13 @@ namespace UnityEngine
 		internal static List<(GameObject obj, float due)> destroys = new List<(GameObject, float)>();
 		static List<(MonoBehaviour owner, IEnumerator routine, float due)> coroutines = new List<(MonoBehaviour, IEnumerator, float)>();
 		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+		static float fixedTime;
 
-		// Ends the scene: its objects go, static fields stay.
+		// Ends the scene: its objects go, static fields stay. With no scene named, the host starts anew at time 0.
 		public static void Clear(string scene = null)
 		{
+			if (scene == null)
+				Time.time = fixedTime = 0;
 			loadedScene = scene;
 			GameObject.world.Clear();
 			destroys.Clear();
@@ -273,18 +276,23 @@ namespace UnityEngine
 				script.Call("Start");
 			}
 
-			var colliders = GameObject.world.Select(g => g.GetComponent<Collider2D>()).Where(c => c != null).ToList();
-			for (int i = 0; i < colliders.Count; i++) {
-				for (int j = i + 1; j < colliders.Count; j++) {
-					Collider2D a = colliders[i], b = colliders[j];
-					Vector3 pa = a.transform.position, pb = b.transform.position;
-					bool overlap = Math.Abs(pa.x - pb.x) * 2 < a.size.x + b.size.x && Math.Abs(pa.y - pb.y) * 2 < a.size.y + b.size.y;
-					if (overlap && touching.Add((a, b)))
-						Trigger("OnTriggerEnter2D", a, b);
-					if (overlap)
-						Trigger("OnTriggerStay2D", a, b);
-					else if (touching.Remove((a, b)))
-						Trigger("OnTriggerExit2D", a, b);
+			// Physics steps every 0.02 s, as in Unity: a frame of 1/60 s holds one, or none.
+			for (; fixedTime <= Time.time + 0.0001f; fixedTime += 0.02f) {
+				foreach (var script in scripts)
+					script.Call("FixedUpdate");
+				var colliders = GameObject.world.Select(g => g.GetComponent<Collider2D>()).Where(c => c != null).ToList();
+				for (int i = 0; i < colliders.Count; i++) {
+					for (int j = i + 1; j < colliders.Count; j++) {
+						Collider2D a = colliders[i], b = colliders[j];
+						Vector3 pa = a.transform.position, pb = b.transform.position;
+						bool overlap = Math.Abs(pa.x - pb.x) * 2 < a.size.x + b.size.x && Math.Abs(pa.y - pb.y) * 2 < a.size.y + b.size.y;
+						if (overlap && touching.Add((a, b)))
+							Trigger("OnTriggerEnter2D", a, b);
+						if (overlap)
+							Trigger("OnTriggerStay2D", a, b);
+						else if (touching.Remove((a, b)))
+							Trigger("OnTriggerExit2D", a, b);
+					}
 				}
 			}
 
