@@ -35,8 +35,7 @@ public class LightMaster : MonoBehaviour
 		// if no main light assigned, find by name
 		if (globalLight == null)
         {
-            GameObject gameObj1 = GameObject.Find("Global Light");
-            globalLight = gameObj1.GetComponent(typeof(Light)) as Light;
+            globalLight = GameObject.Find("Global Light").GetComponent<Light>();
         }
 
         if (lightningObj == null)

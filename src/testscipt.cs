@@ -10,8 +10,7 @@ public class testscipt : MonoBehaviour
 
     void Start()
     {
-        GameObject gameObj1 = GameObject.Find("Spotlight1");
-        targetLight = gameObj1.GetComponent(typeof(Light)) as Light;
+        targetLight = GameObject.Find("Spotlight1").GetComponent<Light>();
         // Detached from its parent, keeping its world position.
         targetLight.transform.parent = null;
         random = Random.Range(0f, 65535.0f);

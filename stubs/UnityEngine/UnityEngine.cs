@@ -86,7 +86,6 @@ namespace UnityEngine
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 	}
 
 	public class Behaviour : Component
