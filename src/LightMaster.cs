@@ -20,7 +20,7 @@ public class LightMaster : MonoBehaviour
     private float random;
     private ParticleSystem lightningParticles;
     private bool isPlayingLightning = false;
-    private float timeSinceLastLightning;
+    private float lastLightningTime;
     private paranoi playerParanoi;
     void Start()
     {
@@ -41,7 +41,7 @@ public class LightMaster : MonoBehaviour
         if (lightningObj == null)
         {
             lightningObj = GameObject.Find("ETF_M_Thunder");
-            timeSinceLastLightning = Time.time;
+            lastLightningTime = Time.time;
         }
 
         if (lightningObj != null)
@@ -84,7 +84,7 @@ public class LightMaster : MonoBehaviour
             if(Random.value < lightningChance)
             {
                 // Seconds since the last strike must exceed the rest.
-                if(lightningMinRest < Time.time - timeSinceLastLightning)
+                if(lightningMinRest < Time.time - lastLightningTime)
                 {
                     // lightning strikes, turn on global
                     playerParanoi.DoLightning();
@@ -93,7 +93,7 @@ public class LightMaster : MonoBehaviour
                     lightningParticles.Play();
 
                     // update last hit
-                    timeSinceLastLightning = Time.time;
+                    lastLightningTime = Time.time;
 
                     if (globalLight)
                     {
