@@ -3,7 +3,6 @@ using UnityEngine;
 public class player_stats : MonoBehaviour {
 
 	private float locura;
-	private float tempo;
 	// Use this for initialization
 	void Start () {
 		// Halving a default of 0 leaves 0; locura is never read outside this class.
@@ -16,12 +15,11 @@ public class player_stats : MonoBehaviour {
 	}
 	void OnTriggerStay2D(Collider2D other){
 		// Adds or removes one frame's duration per physics step spent in a dark or light trigger.
-		tempo = Time.deltaTime;
 		if(other.tag == "dark"){
-			locura = locura - tempo;
+			locura = locura - Time.deltaTime;
 		}
 		if(other.tag == "light"){
-			locura = locura + tempo;
+			locura = locura + Time.deltaTime;
 		}
 	}
 }

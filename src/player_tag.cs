@@ -1,7 +1,6 @@
 using UnityEngine;
 
 public class player_tag : MonoBehaviour {
-	private bool check2;
 	// Use this for initialization
 	void Start () {
 		
@@ -11,12 +10,11 @@ public class player_tag : MonoBehaviour {
 	void Update () {
 		// Swaps the player's tag to "Finish" while no item is held; other scripts can match on the
 		// tag.
-		check2 = take_objects.objeto;
-		if(check2)
+		if(take_objects.objeto)
 		{
 			gameObject.tag = "Player";
 		}
-		if(!check2)
+		if(!take_objects.objeto)
 		{
 			gameObject.tag = "Finish";
 		}

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 public class tag_name : MonoBehaviour {
-	private bool check;
-
 	// Use this for initialization
 	void Start () {
 	
@@ -12,12 +10,11 @@ public class tag_name : MonoBehaviour {
 	void Update () {
 		// Props are tagged "prop", which take_objects needs for pickup, only while objeto is
 		// false.
-		check = take_objects.objeto;
-		if(!check)
+		if(!take_objects.objeto)
 		{
 			gameObject.tag = "prop";
 		}
-		if(check)
+		if(take_objects.objeto)
 		{
 			gameObject.tag = "no_prop";
 		}
