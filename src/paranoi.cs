@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 public class paranoi : MonoBehaviour {
 	
-	public UnityEngine.UI.Slider cordura;
+	public Slider cordura;
 	public LightMaster lightmaster;
 	public Light nearestLight;
 	private Rigidbody2D myBody;
