@@ -60,8 +60,7 @@ namespace UnityEngine
 			components.Add(component);
 			return component;
 		}
-		public T GetComponent<T>() where T : Component => GetComponent(typeof(T)) as T;
-		public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
+		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 		public static GameObject Find(string name) => world.Find(g => g.name == name);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => world.FindAll(g => g.tag == tag).ToArray();
 
